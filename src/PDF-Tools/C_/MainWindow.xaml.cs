@@ -1,0 +1,213 @@
+using System.Collections.Generic;
+using System;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+using PdfSharp.Fonts;
+using WpfColor = System.Windows.Media.Color;
+using WpfButton = System.Windows.Controls.Button;
+
+namespace PdfToolsWPF
+{
+    public class PdfFileItem
+    {
+        public int Index { get; set; }
+        public string Name { get; set; } = "";
+        public string FullPath { get; set; } = "";
+        public string Pages { get; set; } = "";
+        public string SizeDisplay { get; set; } = "";
+    }
+
+    /// <summary>Row in the Organize page-number table.</summary>
+    public class PageOrgItem
+    {
+        public int OriginalIndex { get; set; }
+        public int Index { get; set; }
+        public string Label { get; set; } = "";
+    }
+
+    /// <summary>Localized upgrade prompt shown when the user clicks a PRO-locked control.</summary>
+    internal static class UpsellDialog
+    {
+        private const string AllAccessUrl = "https://buy.stripe.com/YOUR_PAYMENT_LINK_ID";
+
+        private static readonly Dictionary<string, Dictionary<string, string>> S = new()
+        {
+            ["sk"] = new() {
+                ["head"] = "Odomknite {0} Pro",
+                ["feature"] = "Funkcia „{0}“ je súčasťou Pro.",
+                ["buy"] = "Odomknúť Pro — €8.99",
+                ["all"] = "All-Access — všetkých 7 appiek za €24.99",
+                ["key"] = "Už mám licenčný kľúč",
+                ["later"] = "Teraz nie",
+                ["note"] = "Jednorazová platba · bez predplatného · 30-dňová záruka vrátenia peňazí" },
+            ["en"] = new() {
+                ["head"] = "Unlock {0} Pro",
+                ["feature"] = "“{0}” is part of Pro.",
+                ["buy"] = "Unlock Pro — €8.99",
+                ["all"] = "All-Access — all 7 apps for €24.99",
+                ["key"] = "I already have a license key",
+                ["later"] = "Not now",
+                ["note"] = "One-time payment · no subscription · 30-day money-back guarantee" },
+            ["cz"] = new() {
+                ["head"] = "Odemkněte {0} Pro",
+                ["feature"] = "Funkce „{0}“ je součástí Pro.",
+                ["buy"] = "Odemknout Pro — €8.99",
+                ["all"] = "All-Access — všech 7 aplikací za €24.99",
+                ["key"] = "Už mám licenční klíč",
+                ["later"] = "Teď ne",
+                ["note"] = "Jednorázová platba · bez předplatného · 30denní záruka vrácení peněz" },
+            ["de"] = new() {
+                ["head"] = "{0} Pro freischalten",
+                ["feature"] = "„{0}“ ist Teil von Pro.",
+                ["buy"] = "Pro freischalten — 8,99 €",
+                ["all"] = "All-Access — alle 7 Apps für 24,99 €",
+                ["key"] = "Ich habe bereits einen Lizenzschlüssel",
+                ["later"] = "Jetzt nicht",
+                ["note"] = "Einmalzahlung · kein Abo · 30 Tage Geld-zurück-Garantie" },
+        };
+
+        private static string L(string lang, string key) =>
+            (S.TryGetValue(lang, out var m) ? m : S["en"])[key];
+
+        public enum Choice { None, BuyPro, BuyAllAccess, HaveKey }
+
+        public static Choice Show(Window owner, string lang, string appName, string utmCampaign,
+            string buyProUrl, IReadOnlyList<string> features, string? highlight, string? utmContent = null)
+        {
+            var choice = Choice.None;
+            var dlg = new Window
+            {
+                Title = $"{appName} Pro",
+                Width = 440, SizeToContent = SizeToContent.Height,
+                ResizeMode = ResizeMode.NoResize, WindowStartupLocation = WindowStartupLocation.CenterOwner, Owner = owner,
+                Background = (Brush)Application.Current.Resources["ThemeBg"],
+                FontFamily = new FontFamily("Segoe UI"), FontSize = 12.5
+            };
+            var panel = new StackPanel { Margin = new Thickness(22, 18, 22, 18) };
+            var head = new TextBlock
+            {
+                Text = string.Format(L(lang, "head"), appName),
+                FontSize = 17, FontWeight = FontWeights.Bold, TextWrapping = TextWrapping.Wrap,
+                Margin = new Thickness(0, 0, 0, 6)
+            };
+            head.SetResourceReference(TextBlock.ForegroundProperty, "ThemeText");
+            panel.Children.Add(head);
+            if (highlight != null)
+            {
+                var hl = new TextBlock
+                {
+                    Text = string.Format(L(lang, "feature"), highlight), TextWrapping = TextWrapping.Wrap,
+                    Margin = new Thickness(0, 0, 0, 4)
+                };
+                hl.SetResourceReference(TextBlock.ForegroundProperty, "ThemeText2");
+                panel.Children.Add(hl);
+            }
+            var list = new StackPanel { Margin = new Thickness(0, 10, 0, 14) };
+            foreach (var f in features)
+            {
+                bool mine = f == highlight;
+                var tb = new TextBlock { TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 3, 0, 3), FontWeight = mine ? FontWeights.SemiBold : FontWeights.Normal };
+                tb.Inlines.Add(new Run("✓  ") { Foreground = new SolidColorBrush(WpfColor.FromRgb(22, 163, 74)), FontWeight = FontWeights.Bold });
+                tb.Inlines.Add(new Run(f));
+                tb.SetResourceReference(TextBlock.ForegroundProperty, mine ? "ThemeText" : "ThemeText2");
+                list.Children.Add(tb);
+            }
+            panel.Children.Add(list);
+            var buyBtn = new WpfButton { Content = L(lang, "buy"), Height = 40, FontSize = 14, Style = (Style)owner.FindResource("PrimaryBtn") };
+            buyBtn.Click += (_, _) => { choice = Choice.BuyPro; dlg.Close(); };
+            panel.Children.Add(buyBtn);
+            var allBtn = new WpfButton { Content = L(lang, "all"), Height = 36, Margin = new Thickness(0, 8, 0, 0), Style = (Style)owner.FindResource("SecBtn") };
+            allBtn.Click += (_, _) => { choice = Choice.BuyAllAccess; dlg.Close(); };
+            panel.Children.Add(allBtn);
+            var note = new TextBlock
+            {
+                Text = L(lang, "note"), FontSize = 11, TextWrapping = TextWrapping.Wrap,
+                TextAlignment = TextAlignment.Center, Margin = new Thickness(0, 10, 0, 12)
+            };
+            note.SetResourceReference(TextBlock.ForegroundProperty, "ThemeText3");
+            panel.Children.Add(note);
+            var bottomRow = new Grid();
+            bottomRow.ColumnDefinitions.Add(new ColumnDefinition());
+            bottomRow.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            var keyLink = new TextBlock
+            {
+                Text = L(lang, "key"), FontSize = 12, Cursor = System.Windows.Input.Cursors.Hand, TextDecorations = TextDecorations.Underline, VerticalAlignment = VerticalAlignment.Center
+            };
+            keyLink.SetResourceReference(TextBlock.ForegroundProperty, "ThemeText2");
+            keyLink.MouseLeftButtonUp += (_, _) => { choice = Choice.HaveKey; dlg.Close(); };
+            bottomRow.Children.Add(keyLink);
+            var cancelBtn = new WpfButton { Content = L(lang, "later"), Height = 30, Style = (Style)owner.FindResource("SecBtn") };
+            cancelBtn.Click += (_, _) => dlg.Close();
+            Grid.SetColumn(cancelBtn, 1);
+            bottomRow.Children.Add(cancelBtn);
+            panel.Children.Add(bottomRow);
+            dlg.Content = panel;
+            dlg.ShowDialog();
+            string ut = "?utm_source=app&utm_medium=upsell&utm_campaign=" + utmCampaign + "&utm_content=" + (utmContent ?? "button");
+            if (choice == Choice.BuyPro) Open(buyProUrl + ut);
+            if (choice == Choice.BuyAllAccess) Open(AllAccessUrl + ut);
+            return choice;
+        }
+
+        /// <summary>Returns the name of the first zone (feature row / locked panel) the MouseLeftButtonDown hit, or null.</summary>
+        public static string? HitLockedZone(System.Windows.Input.MouseButtonEventArgs e, IEnumerable<(FrameworkElement el, string prop)> zones)
+        {
+            foreach (var (el, prop) in zones)
+            {
+                if (el == null || !el.IsVisible || el.ActualWidth <= 0) continue;
+                var p = e.GetPosition(el);
+                if (p.X >= 0 && p.Y >= 0 && p.X <= el.ActualWidth && p.Y <= el.ActualHeight)
+                    return prop;
+            }
+            return null;
+        }
+
+        private static void Open(string url)
+        {
+            try { System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo { FileName = url, UseShellExecute = true }); }
+            catch { }
+        }
+    }
+
+    /// <summary>
+    /// PDFsharp font resolver that maps every requested face to the Windows Arial TTF files,
+    /// falling back to Segoe UI when an Arial file is missing. Bold, Italic and BoldItalic map
+    /// to their own TTF file.
+    /// </summary>
+    internal sealed class WindowsFontResolver : IFontResolver
+    {
+        public byte[]? GetFont(string faceName)
+        {
+            string fontDir = Environment.GetFolderPath(Environment.SpecialFolder.Fonts);
+
+            string arialFile = faceName switch
+            {
+                "Arial#b"       => "arialbd.ttf",
+                "Arial#i"       => "ariali.ttf",
+                "Arial#bi"      => "arialbi.ttf",
+                _               => "arial.ttf",
+            };
+            string arialPath = Path.Combine(fontDir, arialFile);
+            if (File.Exists(arialPath)) return File.ReadAllBytes(arialPath);
+            string segoeFile = faceName switch
+            {
+                "Arial#b"       => "segoeuib.ttf",
+                "Arial#i"       => "segoeuii.ttf",
+                "Arial#bi"      => "segoeuiz.ttf",
+                _               => "segoeui.ttf",
+            };
+            string segoePath = Path.Combine(fontDir, segoeFile);
+            if (File.Exists(segoePath)) return File.ReadAllBytes(segoePath);
+
+            // Neither Arial nor Segoe UI found.
+            throw new FileNotFoundException($"No usable system font found (Arial and Segoe UI are both missing from {fontDir}). " +
+                "This feature needs at least one TrueType font installed on Windows.");
+        }
+
+        public FontResolverInfo ResolveTypeface(string familyName, bool isBold, bool isItalic)
+            => new FontResolverInfo(isBold ? (isItalic ? "Arial#bi" : "Arial#b") : (isItalic ? "Arial#i" : "Arial"));
+    }
+}
