@@ -897,7 +897,7 @@ namespace PdfToolsWPF
             tbPanelBatch.Text = T("panel_batch");
             tbPanelOcr.Text = T("panel_ocr");
 
-            btnAddMerge.Content = T("");
+            btnAddMerge.Content = T("add_pdfs");
             btnMoveUp.Content = T("move_up");
             btnMoveDown.Content = T("move_down");
             btnRemoveMerge.Content = T("remove");
