@@ -204,6 +204,7 @@ namespace PdfToolsWPF
         {
             for (int i = 0; i < _mergeItems.Count; i++)
                 _mergeItems[i].Index = i + 1;
+            listMerge.Items.Refresh();
         }
 
         private void BtnBrowseSplit_Click(object sender, RoutedEventArgs e)
@@ -324,6 +325,7 @@ namespace PdfToolsWPF
         {
             for (int i = 0; i < _organizeItems.Count; i++)
                 _organizeItems[i].Index = i + 1;
+            listOrganize.Items.Refresh();
         }
 
         private void BtnBrowseBatch_Click(object sender, RoutedEventArgs e)
@@ -633,7 +635,7 @@ namespace PdfToolsWPF
                     var size = gfx.MeasureString(text, font);
                     gfx.TranslateTransform(page.Width.Point / 2, page.Height.Point / 2);
                     gfx.RotateTransform(-45);
-                    gfx.DrawString(text, font, brush, -size.Width / 2, size.Height / 2, XStringFormats.TopLeft);
+                    gfx.DrawString(text, font, brush, -size.Width / 2, -size.Height / 2, XStringFormats.TopLeft);
                     gfx.RotateTransform(45);
                     gfx.TranslateTransform(-page.Width.Point / 2, -page.Height.Point / 2);
                 }
