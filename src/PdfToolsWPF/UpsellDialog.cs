@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
-using WpfColor = System.Windows.Media.Color;
-using WpfButton = System.Windows.Controls.Button;
 
 namespace PdfToolsWPF
 {
@@ -90,16 +88,16 @@ namespace PdfToolsWPF
             {
                 bool mine = f == highlight;
                 var tb = new TextBlock { TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 3, 0, 3), FontWeight = mine ? FontWeights.SemiBold : FontWeights.Normal };
-                tb.Inlines.Add(new Run("✓  ") { Foreground = new SolidColorBrush(WpfColor.FromRgb(22, 163, 74)), FontWeight = FontWeights.Bold });
+                tb.Inlines.Add(new Run("✓  ") { Foreground = new SolidColorBrush(Color.FromRgb(22, 163, 74)), FontWeight = FontWeights.Bold });
                 tb.Inlines.Add(new Run(f));
                 tb.SetResourceReference(TextBlock.ForegroundProperty, mine ? "ThemeText" : "ThemeText2");
                 list.Children.Add(tb);
             }
             panel.Children.Add(list);
-            var buyBtn = new WpfButton { Content = L(lang, "buy"), Height = 40, FontSize = 14, Style = (Style)owner.FindResource("PrimaryBtn") };
+            var buyBtn = new Button { Content = L(lang, "buy"), Height = 40, FontSize = 14, Style = (Style)owner.FindResource("PrimaryBtn") };
             buyBtn.Click += (_, _) => { choice = Choice.BuyPro; dlg.Close(); };
             panel.Children.Add(buyBtn);
-            var allBtn = new WpfButton { Content = L(lang, "all"), Height = 36, Margin = new Thickness(0, 8, 0, 0), Style = (Style)owner.FindResource("SecBtn") };
+            var allBtn = new Button { Content = L(lang, "all"), Height = 36, Margin = new Thickness(0, 8, 0, 0), Style = (Style)owner.FindResource("SecBtn") };
             allBtn.Click += (_, _) => { choice = Choice.BuyAllAccess; dlg.Close(); };
             panel.Children.Add(allBtn);
             var note = new TextBlock
@@ -119,7 +117,7 @@ namespace PdfToolsWPF
             keyLink.SetResourceReference(TextBlock.ForegroundProperty, "ThemeText2");
             keyLink.MouseLeftButtonUp += (_, _) => { choice = Choice.HaveKey; dlg.Close(); };
             bottomRow.Children.Add(keyLink);
-            var cancelBtn = new WpfButton { Content = L(lang, "later"), Height = 30, Style = (Style)owner.FindResource("SecBtn") };
+            var cancelBtn = new Button { Content = L(lang, "later"), Height = 30, Style = (Style)owner.FindResource("SecBtn") };
             cancelBtn.Click += (_, _) => dlg.Close();
             Grid.SetColumn(cancelBtn, 1);
             bottomRow.Children.Add(cancelBtn);
