@@ -471,10 +471,12 @@ namespace PdfToolsWPF
             var saveDialog = new SaveFileDialog { Filter = "PDF Files|*.pdf", FileName = "merged.pdf" };
             if (saveDialog.ShowDialog() != true) return;
 
+            var items = _mergeItems.ToList();
+
             await Task.Run(() =>
             {
                 using var merged = new PdfDocument();
-                foreach (var item in _mergeItems)
+                foreach (var item in items)
                 {
                     using var doc = PdfReader.Open(item.FullPath, PdfDocumentOpenMode.Import);
                     for (int i = 0; i < doc.PageCount; i++)
@@ -483,7 +485,7 @@ namespace PdfToolsWPF
                 merged.Save(saveDialog.FileName);
             });
 
-            lblStatus.Text = string.Format(T("merge_done_fmt"), _mergeItems.Count, Path.GetFileName(saveDialog.FileName));
+            lblStatus.Text = string.Format(T("merge_done_fmt"), items.Count, Path.GetFileName(saveDialog.FileName));
         }
 
         private async Task SplitAsync()
