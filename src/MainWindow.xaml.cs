@@ -287,8 +287,9 @@ namespace PdfToolsWPF
                 for (int i = 0; i < doc.PageCount; i++)
                     _organizeItems.Add(new PageOrgItem { OriginalIndex = i, Index = i + 1, Label = $"Page {i + 1}" });
             }
-            catch
+            catch (Exception ex)
             {
+                lblStatus.Text = string.Format(T("error_fmt"), ex.Message);
             }
         }
 
