@@ -521,6 +521,7 @@ namespace PdfToolsWPF
                 int to = int.TryParse(Dispatcher.Invoke(() => txtSplitTo.Text), out var toPage) ? toPage - 1 : original.PageCount - 1;
                 from = Math.Max(0, from);
                 to = Math.Min(to, original.PageCount - 1);
+                if (from > to) return;
 
                 using var range = new PdfDocument();
                 for (int i = from; i <= to; i++)
@@ -529,7 +530,7 @@ namespace PdfToolsWPF
                 count = to - from + 1;
             });
 
-            lblStatus.Text = string.Format(T("split_done_fmt"), count);
+            lblStatus.Text = splitAll || count > 0 ? string.Format(T("split_done_fmt"), count) : T("split_bad_range");
         }
 
         private async Task RotateAsync()
@@ -1261,6 +1262,7 @@ namespace PdfToolsWPF
                 ["merge_done_fmt"] = "Spojených {0} PDF → {1}",
                 ["split_select"] = "Vyberte PDF súbor na rozdelenie",
                 ["split_done_fmt"] = "Rozdelenie hotové — extrahovaných {0} strán",
+                ["split_bad_range"] = "Neplatný rozsah strán",
                 ["rotate_select"] = "Vyberte PDF súbor na otočenie",
                 ["rotate_done_fmt"] = "Otočené o {0}° → {1}",
                 ["compress_select"] = "Vyberte PDF súbor na kompresiu",
@@ -1382,6 +1384,7 @@ namespace PdfToolsWPF
                 ["merge_done_fmt"] = "Merged {0} PDFs → {1}",
                 ["split_select"] = "Select a PDF file to split",
                 ["split_done_fmt"] = "Split done — extracted {0} pages",
+                ["split_bad_range"] = "Invalid page range",
                 ["rotate_select"] = "Select a PDF file to rotate",
                 ["rotate_done_fmt"] = "Rotated {0}° → {1}",
                 ["compress_select"] = "Select a PDF file to compress",
@@ -1503,6 +1506,7 @@ namespace PdfToolsWPF
                 ["merge_done_fmt"] = "Sloučeno {0} PDF → {1}",
                 ["split_select"] = "Vyberte PDF soubor k rozdělení",
                 ["split_done_fmt"] = "Rozdělení hotovo — extrahováno {0} stránek",
+                ["split_bad_range"] = "Neplatný rozsah stránek",
                 ["rotate_select"] = "Vyberte PDF soubor k otočení",
                 ["rotate_done_fmt"] = "Otočeno o {0}° → {1}",
                 ["compress_select"] = "Vyberte PDF soubor ke kompresi",
@@ -1624,6 +1628,7 @@ namespace PdfToolsWPF
                 ["merge_done_fmt"] = "{0} PDFs zusammengeführt → {1}",
                 ["split_select"] = "Wählen Sie eine PDF-Datei zum Aufteilen",
                 ["split_done_fmt"] = "Aufteilung abgeschlossen — {0} Seiten extrahiert",
+                ["split_bad_range"] = "Ungültiger Seitenbereich",
                 ["rotate_select"] = "Wählen Sie eine PDF-Datei zum Drehen",
                 ["rotate_done_fmt"] = "Um {0}° gedreht → {1}",
                 ["compress_select"] = "Wählen Sie eine PDF-Datei zum Komprimieren",
