@@ -741,7 +741,7 @@ namespace PdfToolsWPF
                             doc.Options.NoCompression = false;
                             suffix = "_compressed";
                         }
-                        string outPath = Path.Combine(_batchFolderPath, Path.GetFileNameWithoutExtension(file) + suffix + ".pdf");
+                        string outPath = Path.Combine(Path.GetDirectoryName(file), Path.GetFileNameWithoutExtension(file) + suffix + ".pdf");
                         doc.Save(outPath);
                         processed++;
                     }
